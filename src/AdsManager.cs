@@ -47,6 +47,12 @@ public class AdsManager : MonoBehaviour
 	public void RequestRewardBasedVideo(string rewardedID)
 	{
 		this.rewardedVideoID = rewardedID;
+		// The handlers are added once: the shared instance keeps them for every later load.
+		if (this.rewardBasedVideo != null)
+		{
+			this.rewardBasedVideo.LoadAd(this.createAdRequest(), rewardedID);
+			return;
+		}
 		this.rewardBasedVideo = RewardBasedVideoAd.Instance;
 		this.rewardBasedVideo.OnAdLoaded += this.HandleRewardBasedVideoLoaded;
 		this.rewardBasedVideo.OnAdFailedToLoad += this.HandleRewardBasedVideoFailedToLoad;
@@ -95,6 +101,7 @@ public class AdsManager : MonoBehaviour
 		if (Advertisement.IsReady(zone))
 		{
 			Advertisement.Show(zone, showOptions);
+			base.StartCoroutine(this.WaitForAd());
 		}
 	}
 
@@ -239,6 +246,7 @@ public class AdsManager : MonoBehaviour
 		if (Advertisement.IsReady("video"))
 		{
 			Advertisement.Show("video");
+			base.StartCoroutine(this.WaitForAd());
 		}
 	}
 
