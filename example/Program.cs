@@ -55,7 +55,7 @@ public static class Program
 			Advertisement.skipNext = true;
 			return;
 		case "frames":
-			for (int frame = 0; frame < int.Parse(words[1]); frame++)
+			for (int frame = int.Parse(words[1]); frame > 0; frame--)
 			{
 				Program.SendToAll("Update");
 				MonoBehaviour.ResumeRoutines();

@@ -20,8 +20,7 @@ namespace UnityEngine
 		public static void Destroy(Object obj)
 		{
 			Debug.Log("Destroyed " + obj.name);
-			Object.live.Remove(obj);
-			Object.live.RemoveAll(o => o is Component component && component.gameObject == obj);
+			Object.live.RemoveAll(o => o == obj || Object.Root(o) == obj);
 		}
 
 		public static implicit operator bool(Object obj) => obj != null && Object.live.Contains(obj);
