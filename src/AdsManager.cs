@@ -208,6 +208,7 @@ public class AdsManager : MonoBehaviour
 	public void initAdmobInterstitial(string interstitialID)
 	{
 		string adUnitId = interstitialID;
+		this.interstitialID = interstitialID;
 		this.interstitial = new InterstitialAd(adUnitId);
 		AdRequest request = new AdRequest.Builder().Build();
 		this.interstitial.LoadAd(request);
@@ -227,8 +228,8 @@ public class AdsManager : MonoBehaviour
 	public void interstitialADClosed(object sender, EventArgs args)
 	{
 		this.interstitial.Destroy();
-		AdRequest request = new AdRequest.Builder().Build();
-		this.interstitial.LoadAd(request);
+		// A destroyed ad loads nothing, so a new one takes its place, with the handlers.
+		this.initAdmobInterstitial(this.interstitialID);
 	}
 
 	public void ShowInterstitail()
@@ -308,4 +309,6 @@ public class AdsManager : MonoBehaviour
 	public string app_appid;
 
 	private string rewardedVideoID;
+
+	private string interstitialID;
 }

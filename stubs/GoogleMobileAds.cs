@@ -122,13 +122,24 @@ namespace GoogleMobileAds.Api
 			this.adUnitId = adUnitId;
 		}
 
-		public void LoadAd(AdRequest request) => this.Load(this.adUnitId);
+		public void LoadAd(AdRequest request)
+		{
+			if (this.destroyed)
+			{
+				Debug.Log("Interstitial " + this.adUnitId + " is destroyed and loads nothing");
+				return;
+			}
+			this.Load(this.adUnitId);
+		}
 
 		public void Destroy()
 		{
 			this.loaded = false;
+			this.destroyed = true;
 			Debug.Log("Interstitial destroyed");
 		}
+
+		private bool destroyed;
 	}
 
 	public class RewardBasedVideoAd : FullScreenAd

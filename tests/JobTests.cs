@@ -93,6 +93,7 @@ public class JobTests
 		string cancelled = this.Play("AdsManager LoadingAD", "AdsManager HideAdmobInterstitial", "frames 1");
 		Has(cancelled, "Interstitial sample-interstitial loaded");
 		Assert.DoesNotContain("Interstitial sample-interstitial shown", cancelled);
+		Has(this.Play("AdsManager LoadingAD", "frames 1"), "shown\nInterstitial destroyed", "Interstitial sample-interstitial loaded");
 	}
 
 	[Fact]
