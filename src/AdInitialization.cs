@@ -13,7 +13,7 @@ public class AdInitialization : MonoBehaviour
 			AdsManager.BannerAtTop = true;
 			AdsManager.Instance.initAdmobBanner(this.BannerId);
 			AdsManager.Instance.initAdmobInterstitial(this.InterstitialId);
-			global::UnityEngine.Advertisements.Advertisement.Initialize(this.unityid, false);
+			UnityEngine.Advertisements.Advertisement.Initialize(this.unityid, false);
 			AdsManager.Instance.RequestRewardBasedVideo(this.admobRewardedVideoID);
 			AdInitialization.once = true;
 		}

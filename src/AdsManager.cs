@@ -96,8 +96,8 @@ public class AdsManager : MonoBehaviour
 		{
 			zone = null;
 		}
-		global::UnityEngine.Advertisements.ShowOptions showOptions = new global::UnityEngine.Advertisements.ShowOptions();
-		showOptions.resultCallback = new Action<ShowResult>(this.AdCallbackhandler);
+		ShowOptions showOptions = new ShowOptions();
+		showOptions.resultCallback = this.AdCallbackhandler;
 		if (Advertisement.IsReady(zone))
 		{
 			Advertisement.Show(zone, showOptions);
@@ -142,7 +142,6 @@ public class AdsManager : MonoBehaviour
 			yield return null;
 		}
 		Time.timeScale = currentTimeScale;
-		yield break;
 	}
 
 	public void HandleRewardBasedVideoLoaded(object sender, EventArgs args)

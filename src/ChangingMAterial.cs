@@ -6,7 +6,7 @@ public class ChangingMAterial : MonoBehaviour
 	private void Start()
 	{
 		// Int Range excludes 8, so the start is 100 to 175 in steps of 25.
-		this.timeCounter = (float)UnityEngine.Random.Range(4, 8) * 25f;
+		this.timeCounter = UnityEngine.Random.Range(4, 8) * 25f;
 	}
 
 	private void Update()
