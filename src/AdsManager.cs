@@ -186,8 +186,7 @@ public class AdsManager : MonoBehaviour
 
 	public void initAdmobBanner(string admobID)
 	{
-		string adUnitId = admobID;
-		this.bannerView = new BannerView(adUnitId, AdSize.Banner, AdsManager.BannerAtTop ? AdPosition.Top : AdPosition.Bottom);
+		this.bannerView = new BannerView(admobID, AdSize.Banner, AdsManager.BannerAtTop ? AdPosition.Top : AdPosition.Bottom);
 		AdRequest request = new AdRequest.Builder().Build();
 		this.bannerView.LoadAd(request);
 		// The banner is loaded but stays hidden until showBanner.
@@ -206,9 +205,8 @@ public class AdsManager : MonoBehaviour
 
 	public void initAdmobInterstitial(string interstitialID)
 	{
-		string adUnitId = interstitialID;
 		this.interstitialID = interstitialID;
-		this.interstitial = new InterstitialAd(adUnitId);
+		this.interstitial = new InterstitialAd(interstitialID);
 		AdRequest request = new AdRequest.Builder().Build();
 		this.interstitial.LoadAd(request);
 		this.interstitial.OnAdLoaded += delegate(object sender, EventArgs args)

@@ -53,8 +53,7 @@ public class CallAds : MonoBehaviour
 
 	public void RequestRewardBasedVideo()
 	{
-		string adUnitId = this.admobRewardedVideoID;
-		this.rewardBasedVideo.LoadAd(this.createAdRequest(), adUnitId);
+		this.rewardBasedVideo.LoadAd(this.createAdRequest(), this.admobRewardedVideoID);
 	}
 
 	private AdRequest createAdRequest()
@@ -99,9 +98,7 @@ public class CallAds : MonoBehaviour
 
 	public void HandleRewardBasedVideoRewarded(object sender, Reward args)
 	{
-		string type = args.Type;
-		double amount = args.Amount;
-		base.print("HandleRewardBasedVideoRewarded event received for " + amount.ToString() + " " + type);
+		base.print("HandleRewardBasedVideoRewarded event received for " + args.Amount + " " + args.Type);
 	}
 
 	public void HandleRewardBasedVideoLeftApplication(object sender, EventArgs args)
